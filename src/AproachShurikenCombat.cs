@@ -1,5 +1,4 @@
 using UnityEngine;
-using LunarFSM;
 
 public class AproachShurikenCombat : NormalJump 
 {
