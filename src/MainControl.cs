@@ -58,7 +58,6 @@ public class MainControl : MonoBehaviour
             if(p_instance == null)
             {
                 p_instance = FindObjectOfType<MainControl>();
-                DontDestroyOnLoad(p_instance.gameObject);
             }
             return p_instance;
         }
@@ -137,7 +136,6 @@ public class MainControl : MonoBehaviour
         if(p_instance == null)
         {
             p_instance = this;
-            DontDestroyOnLoad(this);
         }
         else if(this != p_instance)
         {
