@@ -158,6 +158,7 @@ public static class Scenes
 
         GameObject playerObject = Obj("Player", null, 0, -1.5f);
         PlayerControl player = playerObject.AddComponent<PlayerControl>();
+        player.maxJumpForce = 20;
         playerObject.AddComponent<AudioSource>();
         playerObject.AddComponent<Animator>();
         player.fight = playerObject.GetComponent<AudioSource>().clip = Named<AudioClip>("fight");
