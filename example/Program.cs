@@ -161,7 +161,7 @@ public static class Program
             }
             if (go.tag == "Moving")
                 lines.Add("bamboo top at " + At(go.transform.GetChild(0).position));
-            if (go.name.StartsWith("check") && go.transform.parent.name == "path")
+            if (go.name.StartsWith("check") && go.transform.parent.name == "path" && MainControl.Instance.pathRenderer.enabled)
                 lines.Add("aim " + go.name + " at " + at);
         }
         foreach (string line in lines) Engine.Print(line);

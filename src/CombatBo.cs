@@ -29,7 +29,6 @@ public class CombatBo : State {
 		// This starts at -1 because FinnishIt adds one more at the end. After that it equals the
 		// correct strikes, so three hits give 3.
 		MainControl.Instance.StrikeCount = -1;
-		GenerateSlices ();
 		MainControl.Instance.player.anim.SetInteger ("ExecuteBo", MainControl.Instance.StrikeCount);
 		enemyAnim.SetInteger ("ExecuteBo", MainControl.Instance.StrikeCount);
 		MainControl.Instance.player.anim.SetBool ("Shuriken", false);
@@ -38,6 +37,7 @@ public class CombatBo : State {
 		currentTarget = MainControl.Instance.crits [i];
 		//Caso seja necessario inicializar as visibilidades dos criticos esta eh a parte correta para a mudanca.
 		critPool.AddRange (MainControl.Instance.crits);
+		GenerateSlices ();
 		foreach (CritScript cs in this.critPool) {
 			cs.SetTouched(false);
 			cs.collider2D.enabled = true;

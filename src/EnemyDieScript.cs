@@ -28,6 +28,7 @@ public class EnemyDieScript : MonoBehaviour
 	public void kill()
 	{
 		finnished = true;
+		die = true;
 	}
 
 	private void SetEnemyInactive(GameObject o)

@@ -58,6 +58,29 @@ public abstract class GameTest : IDisposable
         Run("drag 600 200 600 " + (200 + dy).ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
+    /// <summary>A screen point "X Y" for a command, from a world position.</summary>
+    protected static string Px(Vector3 world)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(world);
+        return System.FormattableString.Invariant($"{p.x} {p.y}");
+    }
+
+    /// <summary>
+    /// Plays on until the enemy of the given layer, first in the pool, waits on the next bamboo,
+    /// then jumps at it: the approach brings both to the meeting height and the fight begins.
+    /// </summary>
+    protected GameObject StartFight(int layer)
+    {
+        Open("play");
+        GameObject enemy = Control.enemyPool.First(e => e.layer == layer);
+        Control.enemyPool.Remove(enemy);
+        Control.enemyPool.Insert(0, enemy);
+        Control.BambooCount = 8;
+        while (!enemy.activeSelf || enemy.transform.position.x > 2.5f) JumpToNext();
+        JumpToNext();
+        return enemy;
+    }
+
     /// <summary>Sets the aim so that it lands on the next bamboo, and jumps.</summary>
     protected void JumpToNext()
     {
