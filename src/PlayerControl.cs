@@ -112,6 +112,12 @@ public class PlayerControl : MonoBehaviour
 
     public void PlaySoundRevive()
     {
+        if(!MainControl.Instance.IsSoundOn)
+        {
+            return;
+        }
+        audioSource.volume = 1;
+        audioSource.PlayOneShot(revive,1);
     }
 
     public void PlaySoundBO()

@@ -29,9 +29,9 @@ public class SliderTimerColor : MonoBehaviour {
 
 	public void SetFreezColor()
 	{
-		// The freeze look applies only while the slow power is available. Otherwise the call does
+		// The freeze look applies only while the slow power is active. Otherwise the call does
 		// nothing.
-		if(!MainControl.Instance.SlowButton.Available)
+		if(!MainControl.Instance.SlowButton.Active)
 		{
 			return;
 		}
