@@ -357,9 +357,10 @@ public static class Scenes
         Label("dragText", help.DragTip.transform, 0, 0, "Drag here");
         help.DragTip.SetActive(false);
 
-        GameObject prefab = Engine.MakeAsset(Obj("DragTipPrefab", null, 3, 0));
+        GameObject prefab = Obj("DragTipPrefab", null, 3, 0);
         prefab.AddComponent<DragTip>();
         Label("dragText", prefab.transform, 0, 0, "Drag here");
+        Engine.MakeAsset(prefab);
         ClonePrefabAt clone = Obj("tipSpot", canvas, 3, 0).AddComponent<ClonePrefabAt>();
         clone.CreateAt = clone.gameObject;
         clone.prefab = prefab;

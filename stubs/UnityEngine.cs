@@ -378,6 +378,7 @@ namespace UnityEngine
         public static GameObject MakeAsset(GameObject go)
         {
             Scene.Remove(go);
+            Behaviours.RemoveAll(mb => mb.gameObject == go);
             foreach (Transform child in go.transform.children) MakeAsset(child.gameObject);
             return go;
         }

@@ -52,6 +52,8 @@ public abstract class GameTest : IDisposable
 
     protected static MainControl Control { get { return MainControl.Instance; } }
 
+    protected static GameObject Find(string name) { return Engine.Objects.First(g => g.name == name); }
+
     /// <summary>A drag on the right of the screen that moves the aim by dy pixels, released there.</summary>
     protected void Aim(float dy)
     {
