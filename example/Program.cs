@@ -150,12 +150,12 @@ public static class Program
                     case Image i when i.enabled: lines.Add("image " + go.transform.parent.name + "/" + go.name + (i.sprite != null ? " " + i.sprite.name : "") + " " + i.color); break;
                     case SpriteRenderer s when s.enabled: lines.Add("sprite " + go.name + " at " + at + (s.color.a < 1 ? " fading " + s.color.a.ToString("0.00") : "")); break;
                     case Slider s: lines.Add("slider " + go.transform.parent.name + "/" + go.name + " " + s.value.ToString("0.##") + "/" + s.maxValue.ToString("0.##")); break;
-                    case Animator a: lines.Add(go.name + " at " + at + " " + string.Join(" ", a.parameters.Select(p => p.Key + "=" + p.Value))); break;
+                    case Animator a: lines.Add((go.name + " at " + at + " " + string.Join(" ", a.parameters.Select(p => p.Key + "=" + p.Value))).Trim()); break;
                     case BoxCollider2D b when go.tag == "Touchable" && b.enabled: lines.Add("target " + go.name + " at " + at); break;
                     case SlashScript s when go.transform.parent.GetComponent<KenjutsuSlashScript>() != null: lines.Add("stroke from " + At(s.StartPosition()) + " to " + At(s.EndPosition())); break;
                     case ParticleSystem p when p.enableEmission: lines.Add("particles " + go.name + " on"); break;
                     case TrailRenderer r when r.enabled && go.transform.parent != null: lines.Add("trail " + go.name + " on"); break;
-                    case AudioSource a when a.isPlaying && go.name == "Music": lines.Add("music playing"); break;
+                    case AudioSource a when go.name == "Music": lines.Add(a.isPlaying ? "music playing" : "music off"); break;
                     case Button b when Live(b): lines.Add("button " + go.name); break;
                 }
             }

@@ -180,6 +180,7 @@ public static class Scenes
         Transform path = Obj("path", playerObject.transform).transform;
         PathDraw pathDraw = Obj("PathDraw").AddComponent<PathDraw>();
         LineRenderer pathLine = pathDraw.gameObject.AddComponent<LineRenderer>();
+        pathDraw.gameObject.AddComponent<SelectSortingLayer>();
         pathDraw.player = player;
         pathDraw.physics = physics;
         pathDraw.check = Obj("check1", path).transform;
@@ -244,7 +245,7 @@ public static class Scenes
         kenjutsu.AddComponent<KenjutsuSlashScript>();
 
         Obj("AttackLine", null, 0, 0, "AttackLine").AddComponent<LineRenderer>().enabled = false;
-        Obj("FingerTrail", null, 0, 0, "FingerTrail").AddComponent<TrailRenderer>();
+        Obj("FingerTrail", null, 0, 0, "FingerTrail").AddComponent<TrailRenderer>().gameObject.AddComponent<SelectSortingLayer>();
 
         GameObject showTextObject = Obj("ShowText", null, 0, 3, "ShowText");
         ShowText showText = showTextObject.AddComponent<ShowText>();

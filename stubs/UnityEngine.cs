@@ -415,8 +415,6 @@ namespace UnityEngine
         {
             string name = PendingScene;
             foreach (GameObject go in Scene.Where(g => g.transform.parent is null && !g.keep).ToList()) Remove(go);
-            destroys.Clear();
-            Invokes.Clear();
             int first = Scene.Count;
             building = true;
             try { Scenes[name](); }

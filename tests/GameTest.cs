@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Print = Console.WriteLine;
         if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
+        Assert.Equal(0, Engine.Errors);
     }
 
     protected void Run(params string[] commands)
