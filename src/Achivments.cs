@@ -37,7 +37,6 @@ public class Achivments : MonoBehaviour {
 		// Sign-in is tried only when a network is reachable. Offline, authenticated stays false
 		// and nothing is reported this session.
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
-			if(!Social.localUser.authenticated)
 				Social.localUser.Authenticate(success=>{
 					if(success)                                     // prijava ka google play acc ako je neprijavljen
 					{ 

@@ -76,6 +76,17 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
+    public void TheNextGameReportsItsAchievementsToo()
+    {
+        Open("play");
+        PlayToGameOver();
+        Run("press retry", "wait");
+        Control.ScoreValue = 100;
+        Run("wait 2");
+        Assert.Contains("achievement reported: YOUR_ACHIEVEMENT_ID_SCORE_100 100%", Printed);
+    }
+
+    [Fact]
     public void NothingIsReportedWithTheNetworkOff()
     {
         Run("network off");
