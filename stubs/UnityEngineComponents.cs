@@ -52,7 +52,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float fraction;
     }
 
@@ -72,7 +71,7 @@ namespace UnityEngine
             foreach (BoxCollider2D c in Colliders().Where(c => ((1 << c.gameObject.layer) & layerMask) != 0))
             {
                 float t = c.Entry(start, end);
-                if (t >= 0 && t < hit.fraction) hit = new RaycastHit2D { collider = c, fraction = t, point = start + (end - start) * t };
+                if (t >= 0 && t < hit.fraction) hit = new RaycastHit2D { collider = c, fraction = t };
             }
             return hit;
         }
@@ -190,13 +189,12 @@ namespace UnityEngine.UI
         public Sprite sprite;
     }
 
-    /// <summary>value is kept within minValue..maxValue; a new maxValue clamps it.</summary>
+    /// <summary>value is kept within 0..maxValue; a new maxValue clamps it.</summary>
     public class Slider : Behaviour
     {
         float current, max = 1;
-        public float minValue;
 
-        public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, max); } }
+        public float value { get { return current; } set { current = Mathf.Clamp(value, 0, max); } }
 
         public float maxValue { get { return max; } set { max = value; this.value = current; } }
     }
