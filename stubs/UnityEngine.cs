@@ -48,8 +48,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.Scene.Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return Engine.Active<T>().FirstOrDefault();
         }
     }
 
@@ -389,7 +388,7 @@ namespace UnityEngine
                 if (!mb.started && Live(mb)) { mb.started = true; Send(mb, "Start"); }
             foreach (MonoBehaviour mb in Behaviours.ToList())
                 if (mb.started && Live(mb)) Send(mb, "FixedUpdate");
-            foreach (Rigidbody2D body in Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody2D>().ToList())
+            foreach (Rigidbody2D body in Active<Rigidbody2D>().ToList())
                 body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             time += Time.deltaTime;
             // Due Invokes run before Update, so that a level load they start is seen by this
@@ -421,6 +420,12 @@ namespace UnityEngine
             PendingScene = null;
             foreach (GameObject go in Scene.Skip(first).Where(g => g.transform.parent is null).ToList())
                 if (go.activeInHierarchy) Activated(go);
+        }
+
+        /// <summary>The components of type T on the scene's active objects, in creation order.</summary>
+        internal static IEnumerable<T> Active<T>()
+        {
+            return Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
         }
 
         static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }

@@ -61,8 +61,7 @@ namespace UnityEngine
 
         static IEnumerable<BoxCollider2D> Colliders()
         {
-            return Engine.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .OfType<BoxCollider2D>().Where(c => c.enabled);
+            return Engine.Active<BoxCollider2D>().Where(c => c.enabled);
         }
 
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
