@@ -24,6 +24,9 @@ public class NormalJump : Moving {
 
 	public override void ExecuteMain(){
 		if (MainControl.Instance.SlowButton != null && MainControl.Instance.SlowButton.Active) {
+			if (!MainControl.Instance.isGameSlowed) {
+				MainControl.Instance.MainTimer.SetFreezColor();
+			}
 			// Drained by fixedDeltaTime because ExecuteMain runs from FixedUpdate.
 			MainControl.Instance.SlowButton.removePoints(Time.fixedDeltaTime);
 			MainControl.Instance.isGameSlowed = true;

@@ -49,6 +49,7 @@ public class Revive : State {
 		MainControl.Instance.LifeButton.removePoints (1000.0f);
 		MainControl.Instance.SlowButton.removePoints (1000.0f);
 		MainControl.Instance.MainTimer.SetNormalColor ();
+		MainControl.Instance.isGameSlowed = false;
 		MainControl.Instance.PowerButton.removePoints (1000.0f);
 
 		MainControl.Instance.player.anim.SetBool ("OnAir", false);

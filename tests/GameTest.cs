@@ -84,14 +84,15 @@ public abstract class GameTest : IDisposable
         return enemy;
     }
 
-    /// <summary>Sets the aim so that it lands on the next bamboo, and jumps.</summary>
-    protected void JumpToNext()
+    /// <summary>Sets the aim so that it lands on the next bamboo, and jumps; the given commands run as he leaves.</summary>
+    protected void JumpToNext(params string[] inAir)
     {
         GameObject next = Control.OrderedmovingObjects.First(b => b.transform.position.x > 1f && b.transform.position.x < 3.5f);
         float height = next.transform.GetChild(0).position.y - Control.player.transform.position.y;
         float t = Control.totalMoveTime * Control.totalMoveAmount;
         float force = (height + 50 * t * t) / t;
         Aim((force - Control.player.jumpAmount) / Control.dragSpeed);
+        Run(inAir);
         Run("wait 35");
     }
 }

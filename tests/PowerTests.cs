@@ -24,6 +24,32 @@ public class PowerTests : GameTest
     }
 
     [Fact]
+    public void SlowPressedInMidJumpShowsTheFreezeLookOnLanding()
+    {
+        Open("play");
+        Control.SlowButton.addPoints(4);
+        JumpToNext("press slow");
+        Assert.True(Control.SlowButton.Active);
+        Assert.Equal("freeze", Control.MainTimer.img.sprite.name);
+    }
+
+    [Fact]
+    public void AReviveThatEndsSlowLeavesTheGameUnslowed()
+    {
+        Open("play");
+        JumpToNext();
+        Control.LifeButton.addPoints(4);
+        Control.SlowButton.addPoints(4);
+        Aim(-300);
+        Run("wait 80", "press slow", "wait 300");
+        Assert.Contains("sound: revive", Printed);
+        Assert.False(Control.SlowButton.Active || Control.isGameSlowed);
+        Control.SlowButton.addPoints(4);
+        Run("press slow", "wait");
+        Assert.Equal("freeze", Control.MainTimer.img.sprite.name);
+    }
+
+    [Fact]
     public void AFallWithAFullLifeMeterRevivesOnTheNextBamboo()
     {
         Open("play");
