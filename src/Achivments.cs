@@ -59,51 +59,51 @@ public class Achivments : MonoBehaviour {
 
 	void ShowScoreAchivment()
 	{
-		// A flag is set only when its callback runs, so later score rises may report it again
-		// before then.
+		// A flag is set only when its callback reports success, so later score rises report it
+		// again until then.
 		if (!achievements [0]) {
 			if (lastScore >= 100) {
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_SCORE_100", 100.0f, success=>{
-					achievements[0] = true;
+					achievements[0] = success;
 				});
 			}
 		}
 		if (!achievements [1]) {
 			if (lastScore >= 1000) {
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_SCORE_1000", 100.0f, success=>{
-					achievements[1] = true;
+					achievements[1] = success;
 				});
 			}
 		}
 		if (!achievements [2]) {
 			if (lastScore >= 5000) {
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_SCORE_5000", 100.0f, success=>{
-					achievements[2] = true;
+					achievements[2] = success;
 				});
 			}
 		}
 		if (!achievements [3]) {
 			if (lastScore >= 10000) {
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_SCORE_10000", 100.0f, success=>{
-					achievements[3] = true;
+					achievements[3] = success;
 				});
 			}
 		}
 		if (!achievements [4]) {
 			if (lastScore >= 25000) {
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_SCORE_25000", 100.0f, success=>{
-					achievements[4] = true;
+					achievements[4] = success;
 				});
 			}
 		}
 		if (!achievements [5]) {
 			if (lastScore > personalScore) {
 				PlayGamesPlatform.Instance.IncrementAchievement("YOUR_ACHIEVEMENT_ID_RECORD_COUNT",1,success =>{
-					achievements [5] = true;
+					achievements [5] = success;
 				});
 				//da svi vide kolici je poen
 				Social.ReportProgress ("YOUR_ACHIEVEMENT_ID_NEW_RECORD", 100.0f, success=>{
-					achievements[5] = true;
+					achievements[5] = success;
 				});
 			}
 		}

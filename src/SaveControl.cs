@@ -105,9 +105,17 @@ public class SaveControl : MonoBehaviour
 			// The binder makes Deserialize throw a SerializationException for any type in the file
 			// other than PlayerData.
 			bf.Binder = new PlayerDataBinder();
-			FileStream file = File.Open(Application.persistentDataPath + "/PlayerInfo.dat", FileMode.Open);
-			data = (PlayerData)bf.Deserialize(file);
-			file.Close();
+			using (FileStream file = File.Open(Application.persistentDataPath + "/PlayerInfo.dat", FileMode.Open))
+			{
+				try
+				{
+					data = (PlayerData)bf.Deserialize(file);
+				}
+				catch(SerializationException)
+				{
+					// A corrupt or older file leaves the data as it was, and the next Save replaces the file.
+				}
+			}
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -46,7 +45,7 @@ public class ServicesTests : GameTest
         Open("play");
         using (FileStream file = File.Create(Path.Combine(Engine.DataPath, "PlayerInfo.dat")))
             new BinaryFormatter().Serialize(file, new Intruder());
-        Assert.Throws<SerializationException>(() => Control.saveControl.Load());
+        Control.saveControl.Load();
         Assert.Equal(0, Control.saveControl.GetMaxScore());
     }
 
